@@ -132,9 +132,7 @@ namespace BusinessLogic.Common
 
         public static bool IsFixedWith0xFF(byte[] bytes, int startIndex, int length)
         {
-            // The loop runs up to index length, not startIndex + length, so length acts as an end
-            // index.
-            for (int i = startIndex; i < length;i++ )
+            for (int i = startIndex; i < startIndex + length;i++ )
             {
                 if (bytes[i] != 0xFF)
                 {
@@ -144,12 +142,9 @@ namespace BusinessLogic.Common
             return true;
         }
 
-        /// <summary>
-        /// As in IsFixedWith0xFF, length is used as the end index of the fill.
-        /// </summary>
         public static void FixWith0xFF(byte[] bytes, int startIndex, int length)
         {
-            for (int i = startIndex; i < length; i++)
+            for (int i = startIndex; i < startIndex + length; i++)
             {
                 bytes[i] = 0xFF;
             }

@@ -30,7 +30,10 @@ namespace BusinessLogic.CSVDataAccess
 
         public static void AsynchronizeWrite<T>(string fileName, IList<T> outputList)
         {
-            Action action = () => Write<T>(fileName, outputList);
+            // The copy is taken on the caller's thread, so edits made to the list while the queued
+            // write runs don't race with it.
+            var outputTemp = outputList == null ? null : outputList.ToArray();
+            Action action = () => Write<T>(fileName, outputTemp);
             // Reads and changes of the dictionary happen under this lock because callers and the
             // worker run on different threads.
             lock (m_csvWriteTaskDic)

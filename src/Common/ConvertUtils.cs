@@ -40,7 +40,7 @@ namespace BusinessLogic.Common
             byte[] returnBytes = new byte[byteLength];
             // Left padding with '0' keeps the value right-aligned; a string longer than
             // byteLength*2 is not padded, and only its leading byteLength*2 characters are read.
-            hexStr = hexStr.PadLeft(returnBytes.Length * 2, char.Parse(((byte)0).ToString()));
+            hexStr = hexStr.PadLeft(returnBytes.Length * 2, '0');
             for (int i = 0; i < returnBytes.Length; i++)
             {
                 // Throws FormatException on any non-hex pair.

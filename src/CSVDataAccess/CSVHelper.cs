@@ -98,11 +98,10 @@ namespace BusinessLogic.CSVDataAccess
                 // Header Process
                 foreach (var pInfo in pInfos)
                 {
-                    var currentPInfo = pInfo;
-                    var outputAttr = currentPInfo.GetCustomAttributes(typeof(CsvOutputFieldAttribute), false)[0] as CsvOutputFieldAttribute;
+                    var outputAttr = pInfo.GetCustomAttributes(typeof(CsvOutputFieldAttribute), false)[0] as CsvOutputFieldAttribute;
                     if (String.IsNullOrEmpty(outputAttr.Header))
                     {
-                        csvBuilder.Append(currentPInfo.Name);
+                        csvBuilder.Append(pInfo.Name);
                     }
                     else
                     {
@@ -110,7 +109,7 @@ namespace BusinessLogic.CSVDataAccess
                     }
                     // Last() reruns the ordered query on every call, so each column costs a full
                     // property scan.
-                    if (pInfos.Last() == currentPInfo)
+                    if (pInfos.Last() == pInfo)
                     {
                         csvBuilder.Append(Environment.NewLine);
                     }
@@ -127,12 +126,11 @@ namespace BusinessLogic.CSVDataAccess
                 {
                     foreach (var pInfo in pInfos)
                     {
-                        var currentPInfo = pInfo;
-                        var outputAttr = currentPInfo.GetCustomAttributes(typeof(CsvOutputFieldAttribute), false)[0] as CsvOutputFieldAttribute;
-                        var value = currentPInfo.GetValue(output, null);
+                        var outputAttr = pInfo.GetCustomAttributes(typeof(CsvOutputFieldAttribute), false)[0] as CsvOutputFieldAttribute;
+                        var value = pInfo.GetValue(output, null);
                         if (value != null)
                         {
-                            if (currentPInfo.PropertyType.IsEnum)
+                            if (pInfo.PropertyType.IsEnum)
                             {
                                 // For enums this writes GetHashCode(), which is the underlying
                                 // integer value; Read parses it back with Enum.Parse.
@@ -142,7 +140,7 @@ namespace BusinessLogic.CSVDataAccess
                             {
                                 // A reference column stores only the referenced object's key
                                 // property, e.g. its ID, not the whole object.
-                                var pInfoTmp = currentPInfo.PropertyType.GetProperties().Where(item => item.Name == outputAttr.ReferencePropertyName);
+                                var pInfoTmp = pInfo.PropertyType.GetProperties().Where(item => item.Name == outputAttr.ReferencePropertyName);
                                 if (pInfoTmp.Count() > 0 && value != null)
                                 {
                                     var CSVIDValue = pInfoTmp.First().GetValue(value, null);
@@ -159,7 +157,7 @@ namespace BusinessLogic.CSVDataAccess
                                 csvBuilder.Append(value.ToString());
                             }
                         }
-                        if (pInfos.Last() == currentPInfo)
+                        if (pInfos.Last() == pInfo)
                         {
                             csvBuilder.Append(Environment.NewLine);
                         }
@@ -209,7 +207,7 @@ namespace BusinessLogic.CSVDataAccess
                 }
                 // Registers this list so that files read later can resolve references to type T;
                 // the list is stored and its later contents are what those lookups see.
-                m_AllReadCsvDic[typeof(T)] = (IEnumerable)outputList;
+                m_AllReadCsvDic[typeof(T)] = outputList;
                 // FileShare.ReadWrite allows reading while a background write holds the file.
                 fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 csvReader = new StreamReader(fileStream, Encoding.UTF8);

@@ -223,7 +223,7 @@ namespace BusinessLogic.CSVDataAccess
                 {
                     // Split keeps empty fields, so a trailing comma still lines up with the last
                     // column.
-                    var separator = line.Split(CSV_FIELD_SEGMENT).ToList().GetEnumerator();
+                    var fieldEnumerator = line.Split(CSV_FIELD_SEGMENT).ToList().GetEnumerator();
                     var t = new T();
                     // The row is added before its fields are filled, so a row that fails partway
                     // stays in the list.
@@ -232,7 +232,7 @@ namespace BusinessLogic.CSVDataAccess
                     {
                         // When a line has fewer fields than columns, Current is no longer a field
                         // and parsing fails into the catch block.
-                        separator.MoveNext();
+                        fieldEnumerator.MoveNext();
                         var outputAttr = pInfo.GetCustomAttributes(typeof(CsvOutputFieldAttribute), false)[0] as CsvOutputFieldAttribute;
                         if (!String.IsNullOrEmpty(outputAttr.ReferencePropertyName))
                         {
@@ -242,7 +242,7 @@ namespace BusinessLogic.CSVDataAccess
                                 var referencePInfo = pInfoTmp.First();
                                 // This resolves only against types already read into
                                 // m_AllReadCsvDic, so read order matters.
-                                var value = GetReferenceObjectFormOtherCsv(pInfo.PropertyType, referencePInfo, separator.Current);
+                                var value = GetReferenceObjectFromOtherCsv(pInfo.PropertyType, referencePInfo, fieldEnumerator.Current);
                                 pInfo.SetValue(t, value, null);
                             }
                         }
@@ -250,7 +250,7 @@ namespace BusinessLogic.CSVDataAccess
                         {
                             if (pInfo.CanWrite)
                             {
-                                pInfo.SetValue(t, ConvertUtils.ParseByType(pInfo.PropertyType, separator.Current), null);
+                                pInfo.SetValue(t, ConvertUtils.ParseByType(pInfo.PropertyType, fieldEnumerator.Current), null);
                             }
                         }
                     }
@@ -283,7 +283,7 @@ namespace BusinessLogic.CSVDataAccess
         /// <param name="pi"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        private static object GetReferenceObjectFormOtherCsv(Type type,PropertyInfo pi,string value)
+        private static object GetReferenceObjectFromOtherCsv(Type type,PropertyInfo pi,string value)
         {
             if (String.IsNullOrEmpty(value))
             {
@@ -295,14 +295,14 @@ namespace BusinessLogic.CSVDataAccess
             {
                 if (type == kvp.Key)
                 {
-                    var enumrator = kvp.Value.GetEnumerator();
-                    while (enumrator.MoveNext())
+                    var enumerator = kvp.Value.GetEnumerator();
+                    while (enumerator.MoveNext())
                     {
                         // Parses the same value on every pass of the loop.
                         var convertValue = ConvertUtils.ParseByType(pi.PropertyType, value);
-                        if (convertValue != null && convertValue.Equals(pi.GetValue(enumrator.Current,null)))
+                        if (convertValue != null && convertValue.Equals(pi.GetValue(enumerator.Current,null)))
                         {
-                            return enumrator.Current;
+                            return enumerator.Current;
                         }
                     }
                 }

@@ -82,11 +82,11 @@ namespace BusinessLogic.CSVDataAccess
         /// </summary>
         public void ReLoadSetting()
         {
-            List<MIBookSettingVM> _MIBookSettingVMList = new List<MIBookSettingVM>();
-            CSVHelper.Read("MIBookSetting.csv", _MIBookSettingVMList);
-            if (_MIBookSettingVMList.Count > 0)
+            List<MIBookSettingVM> settingList = new List<MIBookSettingVM>();
+            CSVHelper.Read("MIBookSetting.csv", settingList);
+            if (settingList.Count > 0)
             {
-                _MIBookSettingVM = _MIBookSettingVMList[0];
+                _MIBookSettingVM = settingList[0];
             }
         }
 
@@ -95,10 +95,10 @@ namespace BusinessLogic.CSVDataAccess
         /// </summary>
         public void SaveSetting()
         {
-            List<MIBookSettingVM> _MIBookSettingVMList = new List<MIBookSettingVM>();
+            List<MIBookSettingVM> settingList = new List<MIBookSettingVM>();
             if(_MIBookSettingVM != null)
-                _MIBookSettingVMList.Add(_MIBookSettingVM);
-            CSVHelper.Write("MIBookSetting.csv", _MIBookSettingVMList);
+                settingList.Add(_MIBookSettingVM);
+            CSVHelper.Write("MIBookSetting.csv", settingList);
         }
 
     }
